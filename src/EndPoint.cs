@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// 终点
+/// </summary>
+public class EndPoint : MonoBehaviour {	
+	void Start () {
+		
+	}
+	
+	void Update () {
+		
+	}
+}

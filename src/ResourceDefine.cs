@@ -1,0 +1,14 @@
+/// <summary>
+/// Folder prefixes under Resources. Joining one with an asset name gives a load path, e.g. Sounds +
+/// "click" gives "Sounds/click".
+/// </summary>
+public class ResourceDefine
+{
+    public const string UIPath = "UIPrefab/";
+    public const string Image = "Image/";
+    public const string TablePath = "Tables/";
+    public const string Spinners = "Spinners/";
+    public const string CustomSpinner = "CustomSpinner/";
+    public const string Sounds = "Sounds/";
+    public const string Ad = "AD/";
+}

@@ -1,0 +1,9 @@
+namespace VELMENEX.DataManager
+{
+    /// <summary>
+    /// 成就
+    /// </summary>
+    public class Achievement
+    {
+    }
+}

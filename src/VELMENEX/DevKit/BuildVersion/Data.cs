@@ -1,0 +1,7 @@
+namespace VELMENEX.DevKit.BuildVersion
+{
+    public class Data
+    {
+        public int build;
+    }
+}

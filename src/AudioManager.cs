@@ -148,6 +148,10 @@ public class AudioManager : MonoBehaviour
         List_SoundAS[List_SoundAS.Count - 1].loop = loop;
         List_SoundAS[List_SoundAS.Count - 1].Play();
     }
+    public static void PlaySound(e_PlaySoundType type, bool loop = false)
+    {
+        PlaySound((int)type, loop);
+    }
     public static void PlaySound(AudioClip _ac, float _volume = 1f, bool _loop = false)
     {
         foreach (AudioSource aS in List_SoundAS)

@@ -66,7 +66,7 @@ public class FinishScene : SceneCtrl
 
         GameManager.instance.BreathAni(againBtn, 1.05f, 0.95f, 0);
 
-        if (GameManager.instance.HasComment())
+        if (!GameManager.instance.HasComment())
             commentBtn.SetActive(false);
         if (!GameManager.instance.HasRedeem())
             redeemBtn.SetActive(false);

@@ -365,8 +365,8 @@ public class MapManager : MonoBehaviour
             if ((int)obj.transform.rotation.eulerAngles.z == 0)
             {
                 newCreate.transform.rotation = Quaternion.Euler(new Vector3(0, 0, 0));
-                // A curve's exit sits one unit further out than its half-length alone reaches.
-                distance += 1f;
+                // A small curve's exit sits 0.12 further out than its half-length alone reaches.
+                distance += 0.12f;
                 newCreate.transform.position = new Vector3(obj.transform.position.x, obj.transform.position.y + distance, obj.transform.position.z);
             }
             else if ((int)obj.transform.rotation.eulerAngles.z == 90)
@@ -377,7 +377,7 @@ public class MapManager : MonoBehaviour
             else if ((int)obj.transform.rotation.eulerAngles.z == 180)
             {
                 newCreate.transform.rotation = Quaternion.Euler(new Vector3(0, 0, 90));
-                distance += 1f;
+                distance += 0.12f;
                 newCreate.transform.position = new Vector3(obj.transform.position.x + distance, obj.transform.position.y, obj.transform.position.z);
             }
             else if ((int)obj.transform.rotation.eulerAngles.z == 270)

@@ -95,7 +95,7 @@ public static class Table<T> where T : BaseData
         {
             return Table<T>.values[index];
         }
-        return null;
+        return default(T);
     }
 
     public static int GetRowCount()
@@ -106,8 +106,8 @@ public static class Table<T> where T : BaseData
     public static T GetRow(int row)
     {
         // -1, FindRow's miss value, gives null, as does any row past the end.
-        if (row == -1) return null;
-        if (row >= values.Count) return null;
+        if (row == -1) return default(T);
+        if (row >= values.Count) return default(T);
         return Table<T>.values[row];
     }
 

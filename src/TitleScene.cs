@@ -23,7 +23,7 @@ public class TitleScene : SceneCtrl
         {
             TJSDKBase.Instance.ShowBanner(null);
         }
-        if (GameManager.instance.HasComment())
+        if (!GameManager.instance.HasComment())
         {
             commentBtn.SetActive(false);
         }

@@ -14,16 +14,19 @@ public static class World
 {
     const float Lane = 1.4f, Wall = 0.1f, Loop = 0.9f, Deg = 0.017453292f;
 
+    /// <summary>The road prefabs in MapManager's order (straight, small curve, big curve, crossing), under prefabRoot.</summary>
     public static List<GameObject> BuildRoads(Transform prefabRoot)
     {
         var line = new List<Vector3> { new Vector3(0, -0.5f, 90), new Vector3(0, 0.5f, 90) };
         Road straight = NewRoad(prefabRoot, "Straight", RoadType.Straight, 50, line, new Vector2(-0.35f, 0), Vector2.zero);
         // Road.OnEnable scales the hole to a fixed 0.5 square, off the lane's middle so it can be passed.
-        straight.hole = Trigger(straight.transform, "Hole", "Side", new Vector2(0.3f, 0), 0, new Vector2(0.25f, 0.25f));
+        straight.hole = Trigger(Child(straight.transform, "Hole", new Vector2(0.3f, 0)), "Side", new Vector2(0.25f, 0.25f));
         Art(straight.hole);
         straight.hole.SetActive(false);
         // Second-to-last child: the start line, which only the opening straight turns on.
-        Art(Trigger(straight.transform, "StartLine", "GameStart", new Vector2(0, -0.3f), 0, new Vector2(Lane, 0.05f))).gameObject.SetActive(false);
+        var start = Trigger(Child(straight.transform, "StartLine", new Vector2(0, -0.3f)), "GameStart", new Vector2(Lane, 0.05f));
+        Art(start);
+        start.SetActive(false);
         straight.coinPoint.transform.SetAsLastSibling();
 
         var roads = new List<GameObject> { straight.gameObject, Curve(prefabRoot, "SmallCurve", RoadType.SmallCurve, 88, 1), Curve(prefabRoot, "BigCurve", RoadType.BigCurve, 100, 2) };
@@ -34,12 +37,16 @@ public static class World
         float d = Loop * Mathf.Cos(45 * Deg);
         Road cross = NewRoad(prefabRoot, "Cross", RoadType.Cross, 220, path, new Vector2(Loop + d, -Loop - d), new Vector2(2 * Loop, -Loop));
         // Enter1 before the crossover, Exit1 after it, both clear of the other pass through it.
-        Trigger(cross.transform, "Enter1", "Enter1", new Vector2(-0.95f, 0), 0, new Vector2(0.2f, Lane));
-        Trigger(cross.transform, "Exit1", "Exit1", new Vector2(0, 0.95f), 90, new Vector2(0.2f, Lane));
+        Trigger(Child(cross.transform, "Enter1", new Vector2(-0.95f, 0)), "Enter1", new Vector2(0.2f, Lane));
+        Trigger(Child(cross.transform, "Exit1", new Vector2(0, 0.95f)), "Exit1", new Vector2(Lane, 0.2f));
         roads.Add(cross.gameObject);
+        // Inactive, so a copy's Road.OnEnable runs once, when MapManager has placed it and turns it on.
+        foreach (var road in roads)
+            road.SetActive(false);
         return roads;
     }
 
+    /// <summary>The player under worldRoot, with its explosion prefab under prefabRoot.</summary>
     public static GameObject BuildPlayer(Transform worldRoot, Transform prefabRoot)
     {
         var boom = Child(prefabRoot, "Boom", Vector2.zero);
@@ -50,14 +57,10 @@ public static class World
         (b.obj1, b.obj2, b.obj3, b.obj4, b.obj5, b.obj6) = (parts[0], parts[1], parts[2], parts[3], parts[4], parts[5]);
 
         // Built inactive so PlayerCon's OnEnable only runs once its fields are set.
-        var player = new GameObject("Player");
+        var player = Child(worldRoot, "Player", new Vector2(0, -5.8f));
         player.SetActive(false);
-        player.transform.SetParent(worldRoot, false);
-        player.transform.localPosition = new Vector3(0, -5.8f, 0);
-        player.layer = LayerMask.NameToLayer("Player");
+        Trigger(player, "Player", new Vector2(0.35f, 0.6f));
         Art(player);
-        player.AddComponent<BoxCollider2D>().isTrigger = true;
-        player.GetComponent<BoxCollider2D>().size = new Vector2(0.35f, 0.6f);
         var pc = player.AddComponent<PlayerCon>();
         pc.rig = player.AddComponent<Rigidbody2D>();
         pc.boom = boom;
@@ -108,17 +111,17 @@ public static class World
                 Vector2 a = Edge(path[i], side * off), b = Edge(path[i + 1], side * off), mid = (a + b) / 2;
                 if (type == RoadType.Cross && System.Math.Abs(mid.x) < off + 0.01f && System.Math.Abs(mid.y) < off + 0.01f)
                     continue;
-                Trigger(go.transform, "Side", "Side", mid, (path[i].z + path[i + 1].z) / 2, new Vector2((b - a).magnitude + Wall, Wall));
+                Trigger(Child(go.transform, "Side", mid, (path[i].z + path[i + 1].z) / 2), "Side", new Vector2((b - a).magnitude + Wall, Wall));
             }
         }
         foreach (var (p, inward) in new[] { (path[0], 0.05f), (path[path.Count - 1], -0.05f) })
-            Trigger(go.transform, "CreatePoint", "CreatePoint", Edge(p, 0) + inward * new Vector2(Mathf.Cos(p.z * Deg), Mathf.Sin(p.z * Deg)), p.z, new Vector2(0.1f, Lane));
+            Trigger(Child(go.transform, "CreatePoint", Edge(p, 0) + inward * new Vector2(Mathf.Cos(p.z * Deg), Mathf.Sin(p.z * Deg)), p.z), "CreatePoint", new Vector2(0.1f, Lane));
         road.revivePoint = Child(go.transform, "RevivePoint", revive);
         road.coinPoint = Child(go.transform, "CoinPoint", coins);
         road.coinPoint.transform.localScale = new Vector3(0.6f, 0.74f, 1);
         for (int i = -1; i <= 1; i++)
         {
-            var coin = Trigger(road.coinPoint.transform, "Coin", "Default", new Vector2(0, 0.6f * i), 0, new Vector2(0.5f, 0.5f));
+            var coin = Trigger(Child(road.coinPoint.transform, "Coin", new Vector2(0, 0.6f * i)), "Default", new Vector2(0.5f, 0.5f));
             coin.AddComponent<Coin>();
             Art(coin);
             Art(Child(coin.transform, "Shine", Vector2.zero));
@@ -139,9 +142,8 @@ public static class World
         return go;
     }
 
-    static GameObject Trigger(Transform parent, string name, string layer, Vector2 pos, float angle, Vector2 size)
+    static GameObject Trigger(GameObject go, string layer, Vector2 size)
     {
-        var go = Child(parent, name, pos, angle);
         go.layer = LayerMask.NameToLayer(layer);
         var box = go.AddComponent<BoxCollider2D>();
         box.isTrigger = true;

@@ -80,10 +80,10 @@ public class GameScene : SceneCtrl
         SelectColor();
         mask.SetActive(true);
         GameManager.instance.Speed = 2f;
+        GameManager.instance.CurrentScore = 0;
         MapManager.instance.CreateStartRoad();
         GameManager.instance.HasRevive = false;
         timer = 0;
-        GameManager.instance.CurrentScore = 0;
         for (int i = 0; i < 7; i++)
         {
             MapManager.instance.CreateNewRoad();

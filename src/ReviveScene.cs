@@ -77,7 +77,8 @@ public class ReviveScene : SceneCtrl
 
         if (road.type == RoadType.Straight)
         {
-            player.transform.rotation = Quaternion.Euler(pc.currentRoad.transform.rotation.eulerAngles);
+            // MapManager lays a straight that runs toward -x at 270, the heading the car calls 90.
+            player.transform.rotation = Quaternion.Euler(0, 0, -pc.currentRoad.transform.rotation.eulerAngles.z);
         }
         else if (road.type == RoadType.SmallCurve)
         {

@@ -97,8 +97,6 @@ namespace UnityEngine
                 names.Add(layerName);
             return names.IndexOf(layerName);
         }
-
-        public static string LayerToName(int layer) => layer >= 0 && layer < names.Count ? names[layer] : "";
     }
 
     public class Collider : Component

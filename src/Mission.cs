@@ -68,9 +68,9 @@ public class Mission : MonoBehaviour
         type = transform.GetSiblingIndex() % 3;
         if (type == 0)
         {
-            // Every row writes CurrentMission, so after a refresh loop the value comes from
-            // whichever row was checked last.
-            GameManager.instance.CurrentMission = MissionType.SingleCurve;
+            // Only the row the player is on, index LevelCount, sets CurrentMission.
+            if (GameManager.instance.LevelCount == transform.GetSiblingIndex())
+                GameManager.instance.CurrentMission = MissionType.SingleCurve;
             target = groups * 2 + 1;
             des1.GetComponent<Text>().text = "单局游戏过弯数量达到" + target;
             des2.GetComponent<Text>().text = "单局游戏过弯数量达到" + target;
@@ -79,7 +79,8 @@ public class Mission : MonoBehaviour
         }
         if (type == 1)
         {
-            GameManager.instance.CurrentMission = MissionType.SingleCoin;
+            if (GameManager.instance.LevelCount == transform.GetSiblingIndex())
+                GameManager.instance.CurrentMission = MissionType.SingleCoin;
             target = groups * 2 + 1;
             des1.GetComponent<Text>().text = "单局游戏拾取金币数量达到" + target;
             des2.GetComponent<Text>().text = "单局游戏拾取金币数量达到" + target;
@@ -88,7 +89,8 @@ public class Mission : MonoBehaviour
         }
         if (type == 2)
         {
-            GameManager.instance.CurrentMission = MissionType.SingleDistance;
+            if (GameManager.instance.LevelCount == transform.GetSiblingIndex())
+                GameManager.instance.CurrentMission = MissionType.SingleDistance;
             // Score targets grow by 100 per group: group 0 needs 100 and group 3 needs 400.
             target = groups * 100 + 100;
             des1.GetComponent<Text>().text = "单局游戏分数达到" + target;

@@ -283,6 +283,10 @@ public class GameTests : SceneTest
         Assert.Equal("Unlock", Play.State(rows, 2));
         h.Run("tap Mission/Close");
         Assert.Equal(Scene.Finish, SceneManager.CurrentScene);
+        // Again: the run counts the distance mission of row 2, the row the player is on.
+        Play.ToFinish(h);
+        Assert.True(GameManager.instance.CurrentScore > 0);
+        Assert.Equal(GameManager.instance.CurrentScore, GameManager.instance.MissionProgress);
     }
 
     [Fact]

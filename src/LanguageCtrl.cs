@@ -28,8 +28,9 @@ public class LanguageCtrl : MonoBehaviour
 
     private void Check ()
     {
-        // -1 marks a label with no matching row; it is left as it is.
-        if(ID==-1)return;
+        // -1 marks a label with no matching row, and Array is null while localization is off; either
+        // way the label is left as it is.
+        if(ID==-1||LanguageManager.Array==null)return;
 
         // The row is chosen by ID and the column by the language index, so column order in the
         // file must follow LanguageType.

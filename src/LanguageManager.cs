@@ -40,8 +40,7 @@ public class LanguageManager : MonoBehaviour
 
     public static void Init()
     {
-        // When localization is off, Array stays null, so LanguageCtrl instances with an ID set
-        // would fail.
+        // When localization is off, Array stays null and LanguageCtrl labels keep their text.
         if (!DataManager.mGameSettings.Localization)return;
 
         LoadTextAsset();
@@ -50,8 +49,7 @@ public class LanguageManager : MonoBehaviour
     private static void LoadTextAsset()
     {
         TextAsset asset=Resources.Load("Language") as TextAsset;
-        // The text is split on '\n' only, so with CRLF line endings each row's last field keeps a
-        // trailing '\r'.
+        // Rows are split on '\n'; a '\r' left by CRLF line endings is trimmed from each row below.
         string[] allRows = asset.text.Split('\n');
 
         Array=new string[allRows.Length][];
@@ -60,7 +58,7 @@ public class LanguageManager : MonoBehaviour
         {
             // A literal backslash-n in the file becomes a real line break, letting one cell hold
             // more than one line.
-            Array[i]=allRows[i].Replace("\\n", "\n").Split('\t');
+            Array[i]=allRows[i].TrimEnd('\r').Replace("\\n", "\n").Split('\t');
         }
     }
     private static void CheckLanguage ()

@@ -298,9 +298,7 @@ public class MapManager : MonoBehaviour
 
         if (road.type==RoadType.Start)
         {
-            // This reads the raw quaternion component, not the Euler angle, so it does not compare
-            // the same quantity as the checks further down.
-            if (obj.transform.rotation.z == 180)
+            if (obj.transform.rotation.eulerAngles.z == 180)
             {
                 CreateNewRoad();
                 return;

@@ -38,6 +38,7 @@ public class ReviveScene : SceneCtrl
                     player.GetComponent<PlayerCon>().gameStart = true;
                     player.GetComponent<PlayerCon>().runSpeed = 0.2f;
                     InvokeRepeating("RecoverSpeed", 0, 0.1f);
+                    time.DOKill();
                     SceneManager.instance.CloseScene(SceneManager.SceneName.Revive);
                 }
                 else

@@ -55,11 +55,18 @@ public class LocalizationTests : SceneTest
     [Fact]
     public void LanguageCtrlShowsItsRowInTheLanguage()
     {
-        InitWith(true, L.中文, "C");
         GameObject go = new GameObject("label");
         go.SetActive(false);
         Text text = go.AddComponent<Text>();
         go.AddComponent<LanguageCtrl>().ID = 1;
+        // With localization off the label keeps its text.
+        LanguageManager.Array = null;
+        InitWith(false, L.中文, "C");
+        text.text = "label";
+        Assert.Empty(Logged(() => go.SetActive(true)));
+        Assert.Equal("label", text.text);
+        go.SetActive(false);
+        InitWith(true, L.中文, "C");
         go.SetActive(true);
         Assert.Equal("商店", text.text);
         LanguageManager.Type = L.英语;

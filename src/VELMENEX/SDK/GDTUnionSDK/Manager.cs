@@ -76,10 +76,10 @@ namespace VELMENEX.SDK.GDTUnionSDK
                     switch (strs[1])
                     {
                         case "onNoAD":
-                            insertCallback.Run(EventType.没有广告);
+                            if (insertCallback != null) insertCallback.Run(EventType.没有广告);
                             break;
                         case "onADReceive":
-                            insertCallback.Run(EventType.曝光);
+                            if (insertCallback != null) insertCallback.Run(EventType.曝光);
                             break;
                     }
                     break;
@@ -87,10 +87,10 @@ namespace VELMENEX.SDK.GDTUnionSDK
                     switch (strs[1])
                     {
                         case "onADClosed":
-                            unifiedInsertCallback.Run(EventType.关闭);
+                            if (unifiedInsertCallback != null) unifiedInsertCallback.Run(EventType.关闭);
                             break;
                         case "onADExposure":
-                            unifiedInsertCallback.Run(EventType.曝光);
+                            if (unifiedInsertCallback != null) unifiedInsertCallback.Run(EventType.曝光);
                             break;
                     }
                     break;
@@ -98,16 +98,16 @@ namespace VELMENEX.SDK.GDTUnionSDK
                     switch (strs[1])
                     {
                         case "onADClose":
-                            videoCallback.Run(EventType.关闭);
+                            if (videoCallback != null) videoCallback.Run(EventType.关闭);
                             break;
                         case "onADExpose":
-                            videoCallback.Run(EventType.曝光);
+                            if (videoCallback != null) videoCallback.Run(EventType.曝光);
                             break;
                         case "onReward":
-                            videoCallback.Run(EventType.发放奖励);
+                            if (videoCallback != null) videoCallback.Run(EventType.发放奖励);
                             break;
                         case "onVideoComplete":
-                            videoCallback.Run(EventType.结束);
+                            if (videoCallback != null) videoCallback.Run(EventType.结束);
                             break;
                     }
                     break;
@@ -137,10 +137,10 @@ namespace VELMENEX.SDK.GDTUnionSDK
                     switch (strs[1])
                     {
                         case "dismiss":
-                            customInsertCallback.Run(EventType.关闭);
+                            if (customInsertCallback != null) customInsertCallback.Run(EventType.关闭);
                             break;
                         case "onExposured":
-                            customInsertCallback.Run(EventType.曝光);
+                            if (customInsertCallback != null) customInsertCallback.Run(EventType.曝光);
                             break;
                     }
                     break;
@@ -148,10 +148,10 @@ namespace VELMENEX.SDK.GDTUnionSDK
                     switch (strs[1])
                     {
                         case "onADClosed":
-                            expressInsertCallback.Run(EventType.关闭);
+                            if (expressInsertCallback != null) expressInsertCallback.Run(EventType.关闭);
                             break;
                         case "onADExposure":
-                            expressInsertCallback.Run(EventType.曝光);
+                            if (expressInsertCallback != null) expressInsertCallback.Run(EventType.曝光);
                             break;
                     }
                     break;

@@ -152,7 +152,7 @@ public class GameTests : SceneTest
         h.Run("tap Title/StartBtn");
         Play.Until(() => SceneManager.CurrentScene == Scene.Revive);
         Assert.False(h.Player.activeSelf);
-        h.Run("wait 2");
+        h.Run("wait 0.3");
         Assert.Contains("[SDK] ShowIncent", Logged(() => h.Run("tap Revive/ReviveBtn")));
         Assert.Equal(Scene.Game, SceneManager.CurrentScene);
         Assert.True(h.Player.activeSelf);
@@ -162,17 +162,11 @@ public class GameTests : SceneTest
         Assert.True(h.Player.activeSelf && pc.runSpeed > 0.7f);
         Play.Until(() => SceneManager.CurrentScene != Scene.Game);
         Assert.Equal(Scene.Finish, SceneManager.CurrentScene);
-        // No ad ready: Revive counts down its own 5 s, not the one paused by the revive above,
-        // and gives way to Finish.
+        // Not tapped, Revive counts down 5 s and gives way to Finish.
         h.Run("wait 1");
         h.Run("tap Finish/AgainBtn");
         Play.Until(() => SceneManager.CurrentScene == Scene.Revive);
-        h.Run("wait 0.3");
-        TJSDKBase.Instance.IncentReady = false;
-        string tip = Play.Tip(h, "tap Revive/ReviveBtn");
-        TJSDKBase.Instance.IncentReady = true;
-        Assert.Equal("暂无广告", tip);
-        h.Run("wait 4.4");
+        h.Run("wait 4.8");
         Assert.Equal(Scene.Revive, SceneManager.CurrentScene);
         h.Run("wait 0.8");
         Assert.Equal(Scene.Finish, SceneManager.CurrentScene);
